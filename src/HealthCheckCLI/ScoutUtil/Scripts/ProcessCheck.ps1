@@ -1,0 +1,3 @@
+param([Parameter(Mandatory)][string]$Name)
+if (Get-Process -Name $Name -ErrorAction SilentlyContinue) { exit 0 }
+exit 1
